@@ -1,0 +1,17 @@
+using System;
+using Castle.MonoRail.Framework;
+
+namespace Controllers
+{
+    public class HomeController : SmartDispatcherController
+    {
+        public void Index() { }
+
+        public void SetLanguage(string langCode)
+        {
+            Response.CreateCookie("locale", langCode);
+            // Redirecting makes the browser send the new cookie on the next request.
+            RedirectToAction("Index");
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using Castle.MonoRail.Framework;
+
+namespace Controllers
+{
+    public class HomeController : Controller
+    {
+        
+        public HomeController()
+        {
+        }
+
+        public void Index()
+        {
+            // The view reads this value under the key "name"; renaming it breaks the view.
+            PropertyBag.Add("name", "王小明");
+        }
+    }
+}
