@@ -3,10 +3,8 @@ using Castle.MonoRail.Framework;
 
 namespace Controllers
 {
-    public class HomeController : SmartDispatcherController
+    public partial class HomeController : SmartDispatcherController
     {
-        public void Index() { }
-
         public void SetLanguage(string langCode)
         {
             Response.CreateCookie("locale", langCode);

@@ -3,13 +3,8 @@ using Castle.MonoRail.Framework;
 
 namespace Controllers
 {
-    public class HomeController : Controller
+    public partial class HomeController
     {
-        
-        public HomeController()
-        {
-        }
-
         public void Index()
         {
             // The view reads this value under the key "name"; renaming it breaks the view.

@@ -4,13 +4,10 @@ namespace Controllers
 	using Castle.MonoRail.Framework;
 	using Models;
 	
-	public class HomeController : SmartDispatcherController
+	[Filter(ExecuteEnum.BeforeAction, typeof(FilterBadHeader))]
+	public partial class HomeController : SmartDispatcherController
 	{
 		public HomeController()
-		{
-		}
-
-		public void Index()
 		{
 		}
 
