@@ -6,6 +6,8 @@ namespace Controllers
 {
 	public class MyTransformFilter : TransformFilter
 	{
+		readonly System.Text.Decoder decoder = System.Web.HttpContext.Current.Response.ContentEncoding.GetDecoder();
+
 		public MyTransformFilter(Stream baseStream) : base(baseStream)
 		{
 
@@ -14,10 +16,11 @@ namespace Controllers
 		public override void Write(byte[] buffer, int offset, int count)
 		{
 			if (this.Closed) throw new ObjectDisposedException("MyTransformFilter");
-			string s = System.Text.Encoding.Default.GetString(buffer, offset, count);
+			char[] chars = new char[decoder.GetCharCount(buffer, offset, count)];
+			string s = new string(chars, 0, decoder.GetChars(buffer, offset, count, chars, 0));
 			// Only exact-case matches are replaced.
 			s = s.Replace("KWillow", "<a href='BlogOfKWillow'>KWILLOW</a>");
-			byte[] b = System.Text.Encoding.Default.GetBytes(s);
+			byte[] b = System.Web.HttpContext.Current.Response.ContentEncoding.GetBytes(s);
 			// The rewritten text is longer, so the length of b is written rather than the count
 			// passed in.
 			BaseStream.Write(b, 0, b.Length);

@@ -54,7 +54,6 @@ public class Controller
 		}
 	}
 
-	// /{controller}/{action}.rails: filters, action, view
 	static void Serve(HttpListenerContext x)
 	{
 		var path = x.Request.Url.AbsolutePath.Split('/', '.');
