@@ -7,7 +7,7 @@ namespace Controllers
         /// <summary>
         /// Returning false stops the request here; true lets the pipeline continue to the action.
         /// </summary>
-        public bool Perform(Castle.MonoRail.Framework.ExecuteEnum exec, IRailsEngineContext context, Castle.MonoRail.Framework.Controller controller)
+        public bool Perform(ExecuteEnum exec, IRailsEngineContext context, Controller controller)
         {
             // Only a null entry denies; any non-null "USER" value counts as signed in.
             if (context.Session["USER"] == null)
