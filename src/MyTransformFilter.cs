@@ -6,10 +6,12 @@ namespace Controllers
 {
 	public class MyTransformFilter : TransformFilter
 	{
-		readonly System.Text.Decoder decoder = System.Web.HttpContext.Current.Response.ContentEncoding.GetDecoder();
+		readonly System.Text.Encoding encoding = System.Web.HttpContext.Current.Response.ContentEncoding;
+		readonly System.Text.Decoder decoder;
 
 		public MyTransformFilter(Stream baseStream) : base(baseStream)
 		{
+			decoder = encoding.GetDecoder();
 
 		}
 
@@ -20,7 +22,7 @@ namespace Controllers
 			string s = new string(chars, 0, decoder.GetChars(buffer, offset, count, chars, 0));
 			// Only exact-case matches are replaced.
 			s = s.Replace("KWillow", "<a href='BlogOfKWillow'>KWILLOW</a>");
-			byte[] b = System.Web.HttpContext.Current.Response.ContentEncoding.GetBytes(s);
+			byte[] b = encoding.GetBytes(s);
 			// The rewritten text is longer, so the length of b is written rather than the count
 			// passed in.
 			BaseStream.Write(b, 0, b.Length);
